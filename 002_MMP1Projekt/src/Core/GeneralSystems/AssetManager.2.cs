@@ -1,0 +1,48 @@
+using SFML.Graphics;
+using SFML.Audio;
+
+namespace MMP1_Projekt.Core.GeneralSystems
+{
+    /// <summary>
+    /// Members take implicit values from 0 in declaration order. Inserting a member before the end
+    /// shifts every later value.
+    /// </summary>
+    public enum TextureKey
+    {
+        CursorSilver,
+        CursorGold,
+        CursorLightBlue,
+        CursorDarkBlue,
+        CursorGreen,
+        CursorRed,
+        CursorPink,
+        CursorViolet,
+        WorldGrid,
+        AttackTile,
+        HealTile,
+        PathTile,
+        PickUpTile,
+        GrassSimple,
+        Grass,
+        BatViolet,
+        BatBlue,
+        BatRed,
+        BatGreen,
+        SoldierGeneric,
+        SoldierAxe,
+        SoldierBow,
+        SoldierMagic,
+        SoldierSpeer,
+        SoldierSword,
+        SoldierSwordShield,
+        CursorBlackWhite,
+        CursorWhiteBlack,
+        CursorRainbow,
+        ControlsXBox,
+        MoveTile
+    }
+    public enum FontKey
+    {
+        Arial,
+    }
+}
