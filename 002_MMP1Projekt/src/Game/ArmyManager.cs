@@ -4,7 +4,6 @@ using SFML.System;
 using SFML.Graphics;
 using MMP1_Projekt.Core.GridManagement;
 using MMP1_Projekt.Core.GeneralSystems;
-using MMP1_Projekt.Core.Engine;
 
 namespace MMP1_Projekt.Game
 {

@@ -24,7 +24,8 @@ namespace MMP1_Projekt.Game
         }
         public override void LoadContent()
         {
-
+            Settings.DefaultSetting();
+            Settings.SettingUpAssetManager();
         }
 
         public void InitializeCampaign()
@@ -107,6 +108,14 @@ namespace MMP1_Projekt.Game
 
         public override void Update(GameTime gameTime)
         {
+            // The menus and the victory screen are StartMenu's frames; the campaign and a match
+            // are this class's.
+            if (Settings.gState != Settings.Gamestate.Campaign && Settings.gState != Settings.Gamestate.Local_Multiplayer)
+            {
+                StartMenu.Instance.Update(gameTime);
+                return;
+            }
+
             Cursor.Update();
             Cursor.UpdatePosition();
             InputManager.Instance.Update();
@@ -127,12 +136,18 @@ namespace MMP1_Projekt.Game
 
         public override void Draw(GameTime gameTime)
         {
+            if (Settings.gState != Settings.Gamestate.Campaign && Settings.gState != Settings.Gamestate.Local_Multiplayer)
+            {
+                StartMenu.Instance.Draw(gameTime);
+                return;
+            }
+
             DrawManager.Instance.Draw();
         }
 
         public override void Initialize()
         {
-           
+            StartMenu.Instance.Initialize(this);
         }
 
     }

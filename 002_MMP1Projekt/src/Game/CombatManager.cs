@@ -1,4 +1,3 @@
-using MMP1_Projekt.Core.Engine;
 using MMP1_Projekt.Core.GeneralSystems;
 using MMP1_Projekt.Core.GridManagement;
 using SFML.System;

@@ -413,14 +413,14 @@ namespace MMP1_Projekt.Game
             if (endturn)
             {
                 // Both of these confirmation prompts take over from the grid. They default to item
-                // N, so an accidental confirm does nothing.
+                // No, so an accidental confirm does nothing.
                 gridActive = false;
 
                 /// MULTIPLAYER
                 LoadTextureMultiplayer("normal");
 
                 GameMenu.Instance.menuInUse = GameMenu.MenuType.ConfirmationTurnEnd;
-                GameMenu.Instance.selectedItem = GameMenu.MenuItem.N;
+                GameMenu.Instance.selectedItem = GameMenu.MenuItem.No;
                 gMenu_open = true;
             }
 
@@ -432,7 +432,7 @@ namespace MMP1_Projekt.Game
                 LoadTextureMultiplayer("normal");
 
                 GameMenu.Instance.menuInUse = GameMenu.MenuType.ConfirmationStartMenu;
-                GameMenu.Instance.selectedItem = GameMenu.MenuItem.N;
+                GameMenu.Instance.selectedItem = GameMenu.MenuItem.No;
                 gMenu_open = true;
             }
 

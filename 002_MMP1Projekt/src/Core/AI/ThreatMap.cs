@@ -33,7 +33,7 @@ namespace MMP1_Projekt.Core.AI
 
                 // A tile in both the move and attack lists counts twice. Threat from several units
                 // adds up without a cap: two units with dmg 10 reaching one tile give at least 20.
-                foreach (var item in entity.movableTileList)
+                foreach (SFML.System.Vector2f item in entity.movableTileList)
                 {
                     int x = Core.GridManagement.WorldPosition.CalculateXCoordinates(item);
                     int y = Core.GridManagement.WorldPosition.CalculateYCoordinates(item);
@@ -42,7 +42,7 @@ namespace MMP1_Projekt.Core.AI
                     // outside the map throws IndexOutOfRangeException.
                     map.grid[x, y].AddValue((int)entity.dmg);
                 }
-                foreach (var item in entity.attackableTileList)
+                foreach (SFML.System.Vector2f item in entity.attackableTileList)
                 {
                     int x = Core.GridManagement.WorldPosition.CalculateXCoordinates(item);
                     int y = Core.GridManagement.WorldPosition.CalculateYCoordinates(item);

@@ -45,4 +45,18 @@ namespace MMP1_Projekt.Core.GeneralSystems
     {
         Arial,
     }
+
+    /// <summary>
+    /// Keys of the sound, music and sprite dictionaries. No asset of these kinds is loaded yet,
+    /// so they have no members.
+    /// </summary>
+    public enum SoundKey
+    {
+    }
+    public enum MusicKey
+    {
+    }
+    public enum SpriteKey
+    {
+    }
 }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using TwitchLib.Client;
 using TwitchLib.Client.Events;
-using TwitchLib.Client.Extensions;
 using TwitchLib.Client.Models;
 using MMP1_Projekt.Assets.resx;
 using TwitchLib.Communication.Events;

@@ -1,8 +1,5 @@
-using Microsoft.Extensions.Logging;
 using MMP1_Projekt.Core.GeneralSystems;
-using MMP1_Projekt.Core.PlayerManagement;
 using MMP1_Projekt.Game;
-using MMP1_Projekt.Game.Players;
 using SFML.Graphics;
 using System;
 using System.Collections;

@@ -1,0 +1,21 @@
+namespace MMP1_Projekt.Core.Util
+{
+    static class Utils
+    {
+        /// <summary>
+        /// Returns value held within min and max, both inclusive.
+        /// </summary>
+        public static int Clamp(int value, int min, int max)
+        {
+            if (value < min)
+            {
+                return min;
+            }
+            if (value > max)
+            {
+                return max;
+            }
+            return value;
+        }
+    }
+}
