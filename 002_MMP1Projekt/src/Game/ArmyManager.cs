@@ -339,12 +339,33 @@ namespace MMP1_Projekt.Game
             int row = rng.Next(minRow, maxRow);
 
             //Check if spot is unoccupied and walkable, if not start generating new values and checking again
-            while (map.GetEntity(WorldPosition.worldPos[column, row]) != null || (map.GetTile(WorldPosition.worldPos[column, row])).isWalkable == false)
+            while (map.GetEntity(WorldPosition.worldPos[column, row]) != null || (map.GetTile(WorldPosition.worldPos[column, row])).isWalkable == false
+                || (maxCol > minCol && IsTakenByArmy(WorldPosition.worldPos[column, row])))
             {
                 column = rng.Next(minCol, maxCol);
                 row = rng.Next(minRow, maxRow);
             }
             return WorldPosition.worldPos[column, row];
+        }
+
+        /// <summary>
+        /// The armies reach the map only after all of them are built, so a spot is also taken when
+        /// a unit built before holds it. Seats outside the match have no area (every unit of theirs
+        /// sits on one tile and is never spawned), so the caller skips this check for them.
+        /// </summary>
+        private bool IsTakenByArmy(Vector2f pos)
+        {
+            foreach (List<BaseEntity> list in new List<BaseEntity>[] { player1List, player2List, player3List, player4List })
+            {
+                foreach (BaseEntity ent in list)
+                {
+                    if (ent.gridPosition == pos)
+                    {
+                        return true;
+                    }
+                }
+            }
+            return false;
         }
 
         #endregion

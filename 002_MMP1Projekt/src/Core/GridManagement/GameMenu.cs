@@ -950,9 +950,9 @@ namespace MMP1_Projekt.Core.GridManagement
                         evolveText = new Text("Evolve (" + Cursor.selectedEntity.evolutionCost.ToString() + ")" , AssetManager.Instance.fontDict[FontKey.Arial], 16);
                         SetFocus();
                         evolveText.Position = new SFML.System.Vector2f(4, 88);
-                        // Drawn straight to the window instead of queued on Layer_9, so it is not
-                        // ordered with the other battle labels.
-                        gameLoop.Window.Draw(evolveText);
+                        // Queued like the other battle labels: this runs during Update, and the
+                        // window is cleared before the frame is drawn.
+                        DrawManager.Instance.AddToLayer(evolveText, DrawManager.DrawLayer.Layer_9);
                     }
 
                     // Runs in every game mode; in Evolution mode it repeats the call above.
