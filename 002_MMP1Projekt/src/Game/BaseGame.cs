@@ -43,6 +43,7 @@ namespace MMP1_Projekt.Game
             TurnManager.Instance.Init(map);
             WinConditions.Instance.SetMap(map);
             DataMapManager.Instance.Init(Window, map);
+            DrawManager.Instance.Init(this, map);
 
             map.AddEntity(new BaseEntity(
             BaseEntity.Owner.Player,
@@ -95,8 +96,8 @@ namespace MMP1_Projekt.Game
             TurnManager.Instance.Init(map);
             WinConditions.Instance.SetMap(map);
 
-            // Multiplayer initialises DrawManager here, while the campaign initialises
-            // DataMapManager instead.
+            // Both modes initialise DrawManager; only the campaign also initialises
+            // DataMapManager.
             DrawManager.Instance.Init(this, map);
             ArmyManager.Instance.Init(map);
 

@@ -22,7 +22,7 @@ namespace MMP1_Projekt.Game
 
         private bool showRoundChange;
         private float roundChangeTime;
-        private Text transitionText;
+        private Text transitionText = new Text();
 
         private static TurnManager instance;
         public static TurnManager Instance
@@ -185,7 +185,8 @@ namespace MMP1_Projekt.Game
                     showRoundChange = false;
 
                 roundChangeTime -= (float)gameLoop.GameTime.DeltaTime;
-                // Only multiplayer seats rebuild transitionText. Other turns leave it unchanged.
+                // Only multiplayer seats rebuild transitionText. Other turns leave it unchanged,
+                // and it starts as an empty text.
                 switch (currentTurn)
                 {
                     case Turn.Player1:

@@ -162,9 +162,17 @@ namespace MMP1_Projekt.Core.GeneralSystems
         /// </summary>
         void GetEntityLayer()
         {
-            // Player numbers start at 1. For any player count other than Two, Three or Four, only
-            // the cursor is added.
-            if (Game.Settings.pCount == Game.Settings.PlayerCount.Four)
+            // The campaign draws its player, enemy and neutral units. In multiplayer, player
+            // numbers start at 1, and for any player count other than Two, Three or Four, only the
+            // cursor is added.
+            if (Game.Settings.gState == Game.Settings.Gamestate.Campaign)
+            {
+                foreach (GridManagement.BaseEntity entity in map.GetPlayerEntityList().Concat(map.GetEnemyEntityList()).Concat(map.GetNeutralEntityList()))
+                {
+                    entityLayer.Add(entity.sprite);
+                }
+            }
+            else if (Game.Settings.pCount == Game.Settings.PlayerCount.Four)
             {
                 foreach (GridManagement.BaseEntity entity in map.GetPlayerEntityList_Local_Multiplayer(1))
                 {

@@ -105,6 +105,8 @@ namespace MMP1_Projekt.Core.GeneralSystems
             window.JoystickMoved += new EventHandler<JoystickMoveEventArgs>(HandleJoystickMovement);
             window.JoystickButtonPressed += new EventHandler<JoystickButtonEventArgs>(HandleButtonPressed);
             window.JoystickButtonReleased += new EventHandler<JoystickButtonEventArgs>(HandleButtonReleased);
+            window.JoystickConnected += new EventHandler<JoystickConnectEventArgs>(HandleJoystickConnected);
+            window.JoystickDisconnected += new EventHandler<JoystickConnectEventArgs>(HandleJoystickDisconnected);
            
 
             #region Keyboard
