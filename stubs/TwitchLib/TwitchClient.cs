@@ -86,6 +86,7 @@ namespace TwitchLib.Client
 
                 Send("PASS oauth:" + credentials.TwitchOAuth);
                 Send("NICK " + credentials.TwitchUsername.ToLowerInvariant());
+                Send($"USER {credentials.TwitchUsername.ToLowerInvariant()} 0 * :{credentials.TwitchUsername}");
 
                 string line;
                 while ((line = reader.ReadLine()) != null)
@@ -148,6 +149,9 @@ namespace TwitchLib.Client
             {
                 case "PING":
                     Send("PONG :" + (trailing ?? target));
+                    break;
+                case "ERROR":
+                    Console.Error.WriteLine("TwitchClient: the server closed the connection: " + trailing);
                     break;
                 case "001":
                     // Registered: ask for join and part lines, join the channel, then report.

@@ -40,7 +40,7 @@ namespace MMP1_Projekt.Core.GeneralSystems
 
         void StartBackgroundTrack()
         {
-            backgroundTrack.Stop();
+            backgroundTrack.Play();
         }
 
         public void HandleSounds(Sound sou)
