@@ -1,7 +1,6 @@
 // Stand-in for SFML.Net's SFML.Window: the members the game calls, nothing more. Events come
 // from CSFML through the window that derives from Window, and from the gamepad stand-in below.
 using System;
-using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
 namespace SFML.Window

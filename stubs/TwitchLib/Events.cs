@@ -7,7 +7,6 @@ namespace TwitchLib.Client.Events
 {
     public class OnConnectedArgs : EventArgs
     {
-        public string BotUsername { get; set; }
     }
 
     public class OnMessageReceivedArgs : EventArgs
@@ -18,13 +17,11 @@ namespace TwitchLib.Client.Events
     public class OnUserJoinedArgs : EventArgs
     {
         public string Username { get; set; }
-        public string Channel { get; set; }
     }
 
     public class OnUserLeftArgs : EventArgs
     {
         public string Username { get; set; }
-        public string Channel { get; set; }
     }
 }
 

@@ -17,16 +17,12 @@ namespace TwitchLib.Client.Models
     /// <summary>A chat line: its text and who said it.</summary>
     public class ChatMessage
     {
-        public string Username { get; }
         public string DisplayName { get; }
-        public string Channel { get; }
         public string Message { get; }
 
-        public ChatMessage(string username, string displayName, string channel, string message)
+        public ChatMessage(string displayName, string message)
         {
-            Username = username;
             DisplayName = displayName;
-            Channel = channel;
             Message = message;
         }
     }

@@ -157,23 +157,23 @@ namespace TwitchLib.Client
                     // Registered: ask for join and part lines, join the channel, then report.
                     Send("CAP REQ :twitch.tv/membership");
                     Send("JOIN #" + channel);
-                    OnConnected?.Invoke(this, new OnConnectedArgs { BotUsername = credentials.TwitchUsername });
+                    OnConnected?.Invoke(this, new OnConnectedArgs());
                     break;
                 case "JOIN":
                     if (!self)
                     {
-                        OnUserJoined?.Invoke(this, new OnUserJoinedArgs { Username = nick, Channel = target?.TrimStart('#') });
+                        OnUserJoined?.Invoke(this, new OnUserJoinedArgs { Username = nick });
                     }
                     break;
                 case "PART":
                     if (!self)
                     {
-                        OnUserLeft?.Invoke(this, new OnUserLeftArgs { Username = nick, Channel = target?.TrimStart('#') });
+                        OnUserLeft?.Invoke(this, new OnUserLeftArgs { Username = nick });
                     }
                     break;
                 case "PRIVMSG":
                     string displayName = tags.TryGetValue("display-name", out string name) && name.Length > 0 ? name : nick;
-                    ChatMessage message = new ChatMessage(nick, displayName, target?.TrimStart('#'), trailing ?? "");
+                    ChatMessage message = new ChatMessage(displayName, trailing ?? "");
                     OnMessageReceived?.Invoke(this, new OnMessageReceivedArgs { ChatMessage = message });
                     break;
             }
