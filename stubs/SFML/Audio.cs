@@ -43,7 +43,6 @@ namespace SFML.Audio
         }
 
         public void Play() => Native.sfSound_play(CPointer);
-        public void Stop() => Native.sfSound_stop(CPointer);
         public SoundStatus Status => Native.sfSound_getStatus(CPointer);
     }
 
@@ -74,7 +73,6 @@ namespace SFML.Audio
         [DllImport(Lib)] public static extern IntPtr sfSound_create();
         [DllImport(Lib)] public static extern void sfSound_setBuffer(IntPtr sound, IntPtr buffer);
         [DllImport(Lib)] public static extern void sfSound_play(IntPtr sound);
-        [DllImport(Lib)] public static extern void sfSound_stop(IntPtr sound);
         [DllImport(Lib)] public static extern SoundStatus sfSound_getStatus(IntPtr sound);
         [DllImport(Lib)] public static extern IntPtr sfMusic_createFromFile([MarshalAs(UnmanagedType.LPUTF8Str)] string filename);
         [DllImport(Lib)] public static extern void sfMusic_play(IntPtr music);

@@ -1,7 +1,6 @@
 // Stand-in for SFML.Net's SFML.Graphics: the members the game calls, nothing more, each doing
 // its work through Debian's CSFML 2.5 (libcsfml-graphics.so.2.5).
 using System;
-using System.IO;
 using System.Runtime.InteropServices;
 using SFML.System;
 using SFML.Window;
@@ -40,7 +39,6 @@ namespace SFML.Graphics
         public static bool operator !=(Color a, Color b) => !(a == b);
         public override bool Equals(object obj) => obj is Color other && this == other;
         public override int GetHashCode() => HashCode.Combine(R, G, B, A);
-        public override string ToString() => $"[Color] R({R}) G({G}) B({B}) A({A})";
     }
 
     /// <summary>Thrown when CSFML cannot load a file.</summary>
@@ -74,10 +72,6 @@ namespace SFML.Graphics
 
         public Font(string filename)
         {
-            if (!File.Exists(filename))
-            {
-                throw new LoadingFailedException("font", filename);
-            }
             CPointer = Native.sfFont_createFromFile(filename);
             if (CPointer == IntPtr.Zero)
             {

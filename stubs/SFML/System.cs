@@ -9,7 +9,7 @@ namespace SFML.System
     /// exactly, so positions can be looked up in lists and dictionaries.
     /// </summary>
     [StructLayout(LayoutKind.Sequential)]
-    public struct Vector2f : IEquatable<Vector2f>
+    public struct Vector2f
     {
         public float X;
         public float Y;
@@ -24,9 +24,7 @@ namespace SFML.System
         public static bool operator ==(Vector2f a, Vector2f b) => a.X == b.X && a.Y == b.Y;
         public static bool operator !=(Vector2f a, Vector2f b) => !(a == b);
 
-        public bool Equals(Vector2f other) => this == other;
         public override bool Equals(object obj) => obj is Vector2f other && this == other;
         public override int GetHashCode() => HashCode.Combine(X, Y);
-        public override string ToString() => $"[Vector2f] X({X}) Y({Y})";
     }
 }

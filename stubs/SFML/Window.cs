@@ -51,7 +51,6 @@ namespace SFML.Window
     [Flags]
     public enum Styles
     {
-        None = 0,
         Titlebar = 1,
         Resize = 2,
         Close = 4,

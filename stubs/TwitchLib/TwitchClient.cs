@@ -14,8 +14,8 @@ namespace TwitchLib.Client
 {
     public class TwitchClient
     {
-        public const string DefaultHost = "irc.chat.twitch.tv";
-        public const int DefaultPort = 6667;
+        private const string DefaultHost = "irc.chat.twitch.tv";
+        private const int DefaultPort = 6667;
 
         public event EventHandler<OnConnectedArgs> OnConnected;
         public event EventHandler<OnMessageReceivedArgs> OnMessageReceived;

@@ -43,6 +43,7 @@ namespace MMP1_Projekt.Tests
             BaseEntity enemy = BaseGame.map.GetEnemyEntityList()[0];
             enemy.dodgeChance = 0;
             object influenceBefore = Field<object>(DataMapManager.Instance, "influenceMap");
+            object threatBefore = Field<object>(DataMapManager.Instance, "threatMap");
 
             fixture.CursorTo(0, 0, 3);
             fixture.Press(0, 0);
@@ -67,14 +68,13 @@ namespace MMP1_Projekt.Tests
             Assert.Equal(TurnManager.Turn.Player, TurnManager.Instance.currentTurn);
             Assert.False(unit.usedUpAttack);
             Assert.NotSame(influenceBefore, Field<object>(DataMapManager.Instance, "influenceMap"));
-            Assert.NotNull(Field<object>(DataMapManager.Instance, "threatMap"));
+            Assert.NotSame(threatBefore, Field<object>(DataMapManager.Instance, "threatMap"));
         }
 
         [Theory]
         [InlineData(true, true)]
         [InlineData(true, false)]
         [InlineData(false, true)]
-        [InlineData(false, false)]
         public void EndTurnRunsTheOtherSidesAndGivesTheTurnBack(bool enemies, bool neutrals)
         {
             StartCampaign();

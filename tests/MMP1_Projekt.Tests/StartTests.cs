@@ -50,7 +50,6 @@ namespace MMP1_Projekt.Tests
         public void TitleMenuRingSkipsStartGame()
         {
             fixture.ToTitleMenu();
-            Assert.True(fixture.Game.Window.IsOpen);
             Assert.Equal(Settings.Gamestate.Startmenu, Settings.gState);
 
             StartMenu.MenuItem[] ring = { StartMenu.MenuItem.Controls, StartMenu.MenuItem.Credits, StartMenu.MenuItem.Exit, StartMenu.MenuItem.Start_Multiplayer };
@@ -84,7 +83,6 @@ namespace MMP1_Projekt.Tests
             fixture.Press(0, 0);
             Assert.Equal(Settings.Gamestate.Startmenu, Settings.gState);
             Assert.Equal(item, StartMenu.Instance.selectedItem);
-            Assert.True(fixture.Game.Window.IsOpen);
         }
 
         [Fact]

@@ -1,3 +1,5 @@
+using System;
+
 namespace MMP1_Projekt.Core.Util
 {
     static class Utils
@@ -7,15 +9,7 @@ namespace MMP1_Projekt.Core.Util
         /// </summary>
         public static int Clamp(int value, int min, int max)
         {
-            if (value < min)
-            {
-                return min;
-            }
-            if (value > max)
-            {
-                return max;
-            }
-            return value;
+            return Math.Clamp(value, min, max);
         }
     }
 }
