@@ -60,6 +60,8 @@ namespace MMP1_Projekt.Tests
             fixture.Down();
             fixture.Press(0, 0);
             Assert.Equal(enemy.maxHealth - unit.dmg, enemy.currentHealth);
+            BaseEntity guard = BaseGame.map.GetEntity(WorldPosition.worldPos[8, 3]);
+            guard.Selected_Defend();
 
             fixture.Press(0, 3);
             fixture.Up();
@@ -67,6 +69,7 @@ namespace MMP1_Projekt.Tests
             fixture.Frame();
             Assert.Equal(TurnManager.Turn.Player, TurnManager.Instance.currentTurn);
             Assert.False(unit.usedUpAttack);
+            Assert.False(guard.defended);
             Assert.NotSame(influenceBefore, Field<object>(DataMapManager.Instance, "influenceMap"));
             Assert.NotSame(threatBefore, Field<object>(DataMapManager.Instance, "threatMap"));
         }

@@ -52,6 +52,10 @@ namespace MMP1_Projekt.Tests
             fixture.Press(0, 0);
             Assert.Equal(WorldPosition.worldPos[5, 5], unit.gridPosition);
             Assert.Equal(unit.maxMoveDistance - 1, unit.moveDistance);
+            // A second move confirmed where it starts costs nothing.
+            fixture.Press(0, 0);
+            fixture.Press(0, 0);
+            Assert.Equal(unit.maxMoveDistance - 1, unit.moveDistance);
 
             fixture.Down();
             Assert.Equal(GameMenu.MenuItem.Attack, GameMenu.Instance.selectedItem);
@@ -62,6 +66,12 @@ namespace MMP1_Projekt.Tests
             Assert.Equal(health - unit.dmg, enemy.currentHealth);
             Assert.True(unit.usedUpAttack);
             Assert.Equal(WorldPosition.worldPos[5, 5], Cursor.cursor.Position);
+
+            // The hit unit flickers for a second, then has its seat's colour back.
+            fixture.Game.GameTime.Update(0.6f);
+            fixture.Frame(3);
+            fixture.Game.GameTime.Update(0);
+            Assert.Equal(Settings.player2Color, enemy.sprite.Color);
         }
 
         [Fact]
@@ -97,10 +107,13 @@ namespace MMP1_Projekt.Tests
             fixture.Up();
             Assert.Equal(GameMenu.MenuItem.PickUp, GameMenu.Instance.selectedItem);
             fixture.Press(0, 0);
+            fixture.Press(0, 0);
+            Assert.True(carrier.pickedUp);
             fixture.Down();
             fixture.Press(0, 0);
             Assert.False(carrier.pickedUp);
             Assert.Equal(WorldPosition.worldPos[0, 1], carried.gridPosition);
+            Assert.Equal(WorldPosition.worldPos[0, 1], carried.sprite.Position);
             Assert.Contains(carried, Seat(1));
 
             fixture.Press(0, 0);
@@ -110,6 +123,12 @@ namespace MMP1_Projekt.Tests
             fixture.Press(0, 0);
             Assert.True(carrier.defended);
             Assert.True(carrier.usedUpAttack);
+
+            // The defence holds through seat 2's turn and ends when seat 1's next turn begins.
+            TurnManager.Instance.EndTurn();
+            Assert.True(carrier.defended);
+            TurnManager.Instance.EndTurn();
+            Assert.False(carrier.defended);
         }
 
         [Fact]
@@ -120,7 +139,12 @@ namespace MMP1_Projekt.Tests
             Assert.Equal(GameMenu.MenuType.ConfirmationTurnEnd, GameMenu.Instance.menuInUse);
             fixture.Press(0, 0);
             Assert.Equal(TurnManager.Turn.Player1, TurnManager.Instance.currentTurn);
+            // Asked from move mode, the prompt leaves the mode and takes the D-pad.
+            fixture.Press(0, 0);
+            fixture.Press(0, 0);
+            Assert.True(Cursor.moveEntity);
             fixture.Press(0, 3);
+            Assert.False(Cursor.moveEntity);
             fixture.Up();
             fixture.Press(0, 0);
             Assert.Equal(TurnManager.Turn.Player2, TurnManager.Instance.currentTurn);

@@ -95,6 +95,15 @@ namespace MMP1_Projekt.Tests
             fixture.Pad("0 release 3");
             Assert.False(InputManager.Instance.GetButtonPressed(3));
             Assert.False(InputManager.Instance.GetButtonDown(42));
+
+            // Player 1's D-pad left and right are held and released like a button.
+            fixture.Pad("0 move PovX 100");
+            Assert.True(InputManager.Instance.GetButtonPressed(Settings.MovementRight_Controller));
+            File.AppendAllText(fixture.PadFile, "0 move PovX 0\n");
+            fixture.Game.Window.DispatchEvents();
+            Assert.True(InputManager.Instance.GetButtonUp(Settings.MovementRight_Controller));
+            Assert.False(InputManager.Instance.GetButtonPressed(Settings.MovementRight_Controller));
+            fixture.Frame();
         }
     }
 }

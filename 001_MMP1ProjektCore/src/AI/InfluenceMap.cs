@@ -25,9 +25,9 @@ namespace MMP1_Projekt.Core.AI
             /// </summary>
             public void AddValue(float addValue, float bleur)
             {
-                // Leaves the cell unchanged whenever current minus addValue plus bleur is
+                // Leaves the cell unchanged whenever current plus addValue plus bleur is
                 // negative.
-                if (this.GetValueNormalized() - addValue + bleur < 0)
+                if (this.GetValueNormalized() + addValue + bleur < 0)
                     return;
 
 
@@ -51,8 +51,8 @@ namespace MMP1_Projekt.Core.AI
             }
             public float GetValueNormalized()
             {
-                // Returns the raw integer, not a scaled value.
-                return (float)value;
+                // Stored values are scaled by 100, so 50 gives 0.5.
+                return (float)value / 100;
             }
             public override string ToString()
             {

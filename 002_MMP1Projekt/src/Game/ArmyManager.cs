@@ -93,13 +93,20 @@ namespace MMP1_Projekt.Game
         /// </summary>
         public void SpawnEntities()
         {
-            // All four armies are built in every mode and for every player count. The switch below
-            // only decides which lists are added to the map. Each unit picks its tile while it is
-            // created, so the map must be fully generated before this point.
+            // Armies are built only for the seats in the match, as seats outside it have no area
+            // to place them in. The switch below decides which lists are added to the map. Each
+            // unit picks its tile while it is created, so the map must be fully generated before
+            // this point.
             AssambleArmyMultiplayer(commanderPlayer1, BaseEntity.Owner.Player1);
             AssambleArmyMultiplayer(commanderPlayer2, BaseEntity.Owner.Player2);
-            AssambleArmyMultiplayer(commanderPlayer3, BaseEntity.Owner.Player3);
-            AssambleArmyMultiplayer(commanderPlayer4, BaseEntity.Owner.Player4);
+            if (Settings.pCount >= Settings.PlayerCount.Three)
+            {
+                AssambleArmyMultiplayer(commanderPlayer3, BaseEntity.Owner.Player3);
+            }
+            if (Settings.pCount == Settings.PlayerCount.Four)
+            {
+                AssambleArmyMultiplayer(commanderPlayer4, BaseEntity.Owner.Player4);
+            }
 
             switch(Settings.gState)
             {
@@ -340,7 +347,7 @@ namespace MMP1_Projekt.Game
 
             //Check if spot is unoccupied and walkable, if not start generating new values and checking again
             while (map.GetEntity(WorldPosition.worldPos[column, row]) != null || (map.GetTile(WorldPosition.worldPos[column, row])).isWalkable == false
-                || (maxCol > minCol && IsTakenByArmy(WorldPosition.worldPos[column, row])))
+                || IsTakenByArmy(WorldPosition.worldPos[column, row]))
             {
                 column = rng.Next(minCol, maxCol);
                 row = rng.Next(minRow, maxRow);
@@ -350,8 +357,7 @@ namespace MMP1_Projekt.Game
 
         /// <summary>
         /// The armies reach the map only after all of them are built, so a spot is also taken when
-        /// a unit built before holds it. Seats outside the match have no area (every unit of theirs
-        /// sits on one tile and is never spawned), so the caller skips this check for them.
+        /// a unit built before holds it.
         /// </summary>
         private bool IsTakenByArmy(Vector2f pos)
         {

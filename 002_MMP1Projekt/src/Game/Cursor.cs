@@ -67,7 +67,7 @@ namespace MMP1_Projekt.Game
         internal static bool gMenu_open; 
 
         // Scaling
-        private static int distanceCost;
+        internal static int distanceCost;
 
         // Multiplayer Positions
         internal static int rowPos_Player1;
@@ -298,9 +298,9 @@ namespace MMP1_Projekt.Game
                         // PutDown
                         if (selectedEntity.pickedUp == true)
                         {
-                            // A carried unit can only be placed on a tile with no other entity on
-                            // it.
-                            if (GetEntity(columnPos, rowPos) == null)
+                            // A carried unit can only be placed on a tile with no entity on it,
+                            // the carrier's own tile included.
+                            if (BaseGame.map.GetEntity(WorldPosition.worldPos[columnPos, rowPos]) == null)
                             {
                                 selectedEntity.PlaceEntity(BaseGame.map, columnPos, rowPos);
                                 
@@ -407,6 +407,16 @@ namespace MMP1_Projekt.Game
 
                     selectedEntity = null;
                 }
+            }
+
+            // Both confirmation prompts end a targeting mode, so the prompt is drawn and the arrows
+            // reach it.
+            if ((endturn || start) && (moveEntity || attackEntity || pickUpEntity))
+            {
+                selectedEntity.Deselect();
+                moveEntity = false;
+                attackEntity = false;
+                pickUpEntity = false;
             }
 
             /////////// END TURN KEY

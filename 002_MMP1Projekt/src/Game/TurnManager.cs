@@ -82,7 +82,8 @@ namespace MMP1_Projekt.Game
 
 
         /// <summary>
-        /// Campaign player turn: gives every player unit its full move and a fresh move and attack.
+        /// Campaign player turn: gives every player unit its full move and a fresh move and attack,
+        /// and ends the defend it took in its last turn.
         /// </summary>
         private void PlayerTurn()
         {
@@ -94,6 +95,7 @@ namespace MMP1_Projekt.Game
                 b.moveDistance = b.maxMoveDistance;
                 b.usedUpMove = false;
                 b.usedUpAttack = false;
+                b.ResetDefend();
             }
 
             Cursor.gridActive = true;
@@ -467,8 +469,8 @@ namespace MMP1_Projekt.Game
         }
 
         /// <summary>
-        /// Resets units of all seats, not only the seat whose turn begins, and clears any defend
-        /// state.
+        /// Resets units of all seats, not only the seat whose turn begins. Defend lasts through the
+        /// other seats' turns, so only the units of the seat whose turn begins leave it.
         /// </summary>
         private void ResetEntities() 
         {
@@ -477,7 +479,11 @@ namespace MMP1_Projekt.Game
                 b.moveDistance = b.maxMoveDistance;
                 b.usedUpMove = false;
                 b.usedUpAttack = false;
-                b.ResetDefend();
+                // Owner and Turn list the seats Player1 to Player4 at the same places.
+                if ((int)b.isOwnedBy == (int)currentTurn)
+                {
+                    b.ResetDefend();
+                }
 
                 // Reapplies the owner colour, replacing any other tint set on the sprite. Owners
                 // other than Player1 to Player4 keep their colour.

@@ -412,9 +412,6 @@ namespace MMP1_Projekt.Core.GeneralSystems
             // player's maps.
             if (e.JoystickId == player1ID)
             {
-                // Player 1's horizontal pad behaves differently from the other players'. Left and
-                // right set only the Down flags, and centring clears Down instead of setting Up.
-                // From here, Pressed and Up for 98 and 99 are never set for player 1.
                 if (e.Axis == Joystick.Axis.PovX)
                 {
                     // POV positions are signed. Positive X maps to 99 and negative X to 98, while
@@ -422,15 +419,19 @@ namespace MMP1_Projekt.Core.GeneralSystems
                     if (e.Position > 0) // Right
                     {
                         isButtonDown_Player1[99] = true;
+                        isButtonPressed_Player1[99] = true;
                     }
                     else if (e.Position < 0) // Left
                     {
                         isButtonDown_Player1[98] = true;
+                        isButtonPressed_Player1[98] = true;
                     }
                     else if (e.Position == 0)
                     {
-                        isButtonDown_Player1[99] = false;
-                        isButtonDown_Player1[98] = false;
+                        isButtonPressed_Player1[99] = false;
+                        isButtonPressed_Player1[98] = false;
+                        isButtonUp_Player1[99] = true;
+                        isButtonUp_Player1[98] = true;
                     }
                 }
                 else if (e.Axis == Joystick.Axis.PovY)
@@ -462,7 +463,7 @@ namespace MMP1_Projekt.Core.GeneralSystems
             {
                 if (e.Axis == Joystick.Axis.PovX)
                 {
-                    // Players 2 to 4 record the horizontal pad like a real button: a push sets
+                    // Every player records the horizontal pad like a real button: a push sets
                     // Down and Pressed, and centring clears Pressed and sets Up.
                     if (e.Position > 0) // Right
                     {

@@ -188,6 +188,7 @@ namespace MMP1_Projekt.Core.GridManagement
             if (pickedUp = pickedUpEntity != null)
             {
                 pickedUpEntity.gridPosition = gridPosition;
+                pickedUpEntity.UpdatePosition();
                 BaseGame.map.AddEntity(pickedUpEntity);
                 pickedUpEntity = null;
                 pickedUp = false;
@@ -465,6 +466,7 @@ namespace MMP1_Projekt.Core.GridManagement
             pickedUp = false;
 
             pickedUpEntity.gridPosition = WorldPosition.worldPos[column, row];
+            pickedUpEntity.UpdatePosition();
 
             m.AddEntity(pickedUpEntity);
 

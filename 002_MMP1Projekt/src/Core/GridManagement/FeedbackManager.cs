@@ -7,7 +7,7 @@ namespace MMP1_Projekt.Core.GridManagement
 {
     /// <summary>
     /// Only one feedback is tracked at a time; each new call replaces the current target, text and
-    /// timer.
+    /// timer. The target's sprite gets back the colour it had when its feedback began.
     /// </summary>
     class FeedbackManager
     {
@@ -24,6 +24,7 @@ namespace MMP1_Projekt.Core.GridManagement
         FeedbackType currentFeedbackType = FeedbackType.None;
 
         BaseEntity targetEntity;
+        Color targetColor;
         bool normalColor;
 
         private static FeedbackManager instance;
@@ -41,7 +42,13 @@ namespace MMP1_Projekt.Core.GridManagement
 
         public void DamageFeedback(BaseEntity target, float dmg, Vector2f pos)
         {
+            // A feedback still running on another unit hands that unit its own colour back first.
+            if (targetEntity != null)
+            {
+                targetEntity.sprite.Color = targetColor;
+            }
             targetEntity = target;
+            targetColor = target.sprite.Color;
             showFeedback = true;
             normalColor = true;
             // Shown for about one second of accumulated DeltaTime.
@@ -54,7 +61,13 @@ namespace MMP1_Projekt.Core.GridManagement
 
         public void HealFeedback(BaseEntity target, float heal, Vector2f pos)
         {
+            // A feedback still running on another unit hands that unit its own colour back first.
+            if (targetEntity != null)
+            {
+                targetEntity.sprite.Color = targetColor;
+            }
             targetEntity = target;
+            targetColor = target.sprite.Color;
             showFeedback = true;
             normalColor = true;
             feedbackShowTime = 1;
@@ -74,7 +87,7 @@ namespace MMP1_Projekt.Core.GridManagement
                 {
                     showFeedback = false;
                     currentFeedbackType = FeedbackType.None;
-                    targetEntity.sprite.Color = new Color(0,0,0);
+                    targetEntity.sprite.Color = targetColor;
                     targetEntity = null;
                 }
                 else

@@ -96,11 +96,11 @@ namespace MMP1_Projekt.Core.GridManagement
                             }
                             break;
                         // A spent move takes Move out of the cycle, so the highlight wraps past it
-                        // to PickUp.
+                        // the way it wraps from Move.
                         case MenuItem.Attack:
                             if (Cursor.selectedEntity.usedUpMove)
                             {
-                                selectedItem = MenuItem.PickUp;
+                                goto case MenuItem.Move;
                             }
                             else
                             {
@@ -396,8 +396,13 @@ namespace MMP1_Projekt.Core.GridManagement
                             }
 
                             break;
-                        // After Evolve the cycle starts again at the top.
+                        // After Evolve the cycle starts again at the top, past a spent Move the way
+                        // it goes down from Move.
                         case MenuItem.Evolve:
+                            if (Cursor.selectedEntity.usedUpMove)
+                            {
+                                goto case MenuItem.Move;
+                            }
                             selectedItem = MenuItem.Move;
                             break;
                         default:
@@ -814,13 +819,14 @@ namespace MMP1_Projekt.Core.GridManagement
         }
 
         /// <summary>
-        /// Hands input to the grid. The menu closes, a fresh path list drops any earlier path, and
-        /// Cursor.distance is capped at the unit's move distance.
+        /// Hands input to the grid. The menu closes, a fresh path list and path cost drop any
+        /// earlier path, and Cursor.distance is capped at the unit's move distance.
         /// </summary>
         private void Selected_Move()
         {
             Cursor.gridActive = true;
             Cursor.pathList = new ArrayList();
+            Cursor.distanceCost = 0;
             Cursor.gMenu_open = false;
             Cursor.moveEntity = true;
             Cursor.distance = Cursor.selectedEntity.moveDistance;
