@@ -226,8 +226,8 @@ namespace MMP1_Projekt.Game
                             /// BASIC
                             selectedEntity.gridPosition = WorldPosition.worldPos[columnPos, rowPos];
                             // gridPosition has to be set before UpdatePosition so the sprite goes
-                            // to the new tile. Moved takes distanceCost from the most recent
-                            // PathFinding call, which is the cost of the path to this tile.
+                            // to the new tile. Moved takes distanceCost, which Selected_Move sets
+                            // to 0 and each step's PathFinding call to the cost of the path here.
                             selectedEntity.UpdatePosition();
                             selectedEntity.Moved(distanceCost);
                             selectedEntity.Deselect();
