@@ -30,7 +30,7 @@ namespace MMP1_Projekt.Core.GridManagement
 
             //load new grid sprite
             grid = new Sprite(AssetManager.Instance.textureDict[TextureKey.WorldGrid]);
-            grid.Position = new Vector2f(96, 0);
+            grid.Position = new Vector2f(WorldPosition.shiftX, 0);
 
             //create neighbour list for each tile
             foreach (BaseTile _tile in tileList)
@@ -52,7 +52,7 @@ namespace MMP1_Projekt.Core.GridManagement
 
             //load new grid sprite
             grid = new Sprite(AssetManager.Instance.textureDict[TextureKey.WorldGrid]);
-            grid.Position = new Vector2f(96, 0);
+            grid.Position = new Vector2f(WorldPosition.shiftX, 0);
         }
 
         //<summary>
