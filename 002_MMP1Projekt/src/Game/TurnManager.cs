@@ -186,7 +186,7 @@ namespace MMP1_Projekt.Game
                 if (roundChangeTime <= 0)
                     showRoundChange = false;
 
-                roundChangeTime -= (float)gameLoop.GameTime.DeltaTime;
+                roundChangeTime -= gameLoop.GameTime.DeltaTime;
                 // Only multiplayer seats rebuild transitionText. Other turns leave it unchanged,
                 // and it starts as an empty text.
                 switch (currentTurn)
