@@ -138,43 +138,43 @@ namespace MMP1_Projekt.Game
         /// </summary>
         public void UpdateDisplay(GameLoop gameLoop)
         {
-            Text text1 = new Text("Currently", AssetManager.Instance.fontDict[FontKey.Arial], 18);
-            Text text2 = new Text();
+            Text currentlyText = new Text("Currently", AssetManager.Instance.fontDict[FontKey.Arial], 18);
+            Text turnText = new Text();
             // Player, Enemy and Neutral leave showSprite's colour as it was. Only seats 1 to 4
             // tint it.
             switch (currentTurn)
             {
                 case Turn.Player:
-                    text2 = new Text("Player", AssetManager.Instance.fontDict[FontKey.Arial], 16);
+                    turnText = new Text("Player", AssetManager.Instance.fontDict[FontKey.Arial], 16);
                     break;
                 case Turn.Player1:
-                    text2 = new Text("Player 1", AssetManager.Instance.fontDict[FontKey.Arial], 16);
+                    turnText = new Text("Player 1", AssetManager.Instance.fontDict[FontKey.Arial], 16);
                     showSprite.Color = player1Color;
                     break;
                 case Turn.Player2:
-                    text2 = new Text("Player 2", AssetManager.Instance.fontDict[FontKey.Arial], 16);
+                    turnText = new Text("Player 2", AssetManager.Instance.fontDict[FontKey.Arial], 16);
                     showSprite.Color = player2Color;
                     break;
                 case Turn.Player3:
-                    text2 = new Text("Player 3", AssetManager.Instance.fontDict[FontKey.Arial], 16);
+                    turnText = new Text("Player 3", AssetManager.Instance.fontDict[FontKey.Arial], 16);
                     showSprite.Color = player3Color;
                     break;
                 case Turn.Player4:
-                    text2 = new Text("Player 4", AssetManager.Instance.fontDict[FontKey.Arial], 16);
+                    turnText = new Text("Player 4", AssetManager.Instance.fontDict[FontKey.Arial], 16);
                     showSprite.Color = player4Color;
                     break;
                 case Turn.Enemy:
-                    text2 = new Text("Enemy", AssetManager.Instance.fontDict[FontKey.Arial], 16);
+                    turnText = new Text("Enemy", AssetManager.Instance.fontDict[FontKey.Arial], 16);
                     break;
                 case Turn.Neutral:
-                    text2 = new Text("Neutral", AssetManager.Instance.fontDict[FontKey.Arial], 16);
+                    turnText = new Text("Neutral", AssetManager.Instance.fontDict[FontKey.Arial], 16);
                     break;
             }
-            text1.Position = new Vector2f(916, 516);
-            text2.Position = new Vector2f(916, 536);
+            currentlyText.Position = new Vector2f(916, 516);
+            turnText.Position = new Vector2f(916, 536);
             showSprite.Position = new Vector2f(935, 560);
-            DrawManager.Instance.AddToLayer(text1, DrawManager.DrawLayer.Layer_9);
-            DrawManager.Instance.AddToLayer(text2, DrawManager.DrawLayer.Layer_9);
+            DrawManager.Instance.AddToLayer(currentlyText, DrawManager.DrawLayer.Layer_9);
+            DrawManager.Instance.AddToLayer(turnText, DrawManager.DrawLayer.Layer_9);
             DrawManager.Instance.AddToLayer(showSprite, DrawManager.DrawLayer.Layer_0);
 
             // Animation of Round Change
