@@ -6,7 +6,7 @@ using Xunit;
 
 namespace MMP1_Projekt.Tests
 {
-    /// <summary>Job 13: AssetManager, as Settings.SettingUpAssetManager fills it at start-up.</summary>
+    /// <summary>AssetManager, as Settings.SettingUpAssetManager fills it at start-up.</summary>
     [Collection("Game")]
     public class AssetTests
     {

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace MMP1_Projekt.Tests
 {
-    /// <summary>Job 12: AudioManager on a short tone written for the test.</summary>
+    /// <summary>AudioManager on a short tone written for the test.</summary>
     public class AudioTests
     {
         /// <summary>Half a second of a 440 Hz tone as 16-bit mono PCM WAV.</summary>

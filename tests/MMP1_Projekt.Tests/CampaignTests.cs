@@ -9,7 +9,7 @@ using Xunit;
 
 namespace MMP1_Projekt.Tests
 {
-    /// <summary>Job 10: the campaign, its turn cycle, its AI maps and its control switch.</summary>
+    /// <summary>The campaign, its turn cycle, its AI maps and its control switch.</summary>
     [Collection("Game")]
     public class CampaignTests
     {

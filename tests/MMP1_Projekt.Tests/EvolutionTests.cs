@@ -7,7 +7,7 @@ using Xunit;
 
 namespace MMP1_Projekt.Tests
 {
-    /// <summary>Job 9: Evolution armies, points and the Evolve row.</summary>
+    /// <summary>Evolution armies, points and the Evolve row.</summary>
     [Collection("Game")]
     public class EvolutionTests
     {

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace MMP1_Projekt.Tests
 {
-    /// <summary>Job 6: the lobby, and the armies it hands to the match.</summary>
+    /// <summary>The lobby, and the armies it hands to the match.</summary>
     [Collection("Game")]
     public class LobbyTests
     {

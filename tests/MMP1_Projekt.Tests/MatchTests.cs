@@ -6,7 +6,7 @@ using Xunit;
 
 namespace MMP1_Projekt.Tests
 {
-    /// <summary>Jobs 7 and 8: an Army War match played through the pads, and its end.</summary>
+    /// <summary>An Army War match played through the pads, and its end.</summary>
     [Collection("Game")]
     public class MatchTests
     {

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace MMP1_Projekt.Tests
 {
-    /// <summary>Jobs 1 to 5: the start, the title menu, Controls, Credits and Exit.</summary>
+    /// <summary>The start, the title menu, Controls, Credits and Exit.</summary>
     [Collection("Game")]
     public class StartTests
     {

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace MMP1_Projekt.Tests
 {
-    /// <summary>Job 11: the chat bot, against an IRC peer on this machine that the test runs.</summary>
+    /// <summary>The chat bot, against an IRC peer on this machine that the test runs.</summary>
     public class TwitchTests
     {
         /// <summary>The chat server's side of one connection, on a loopback port.</summary>
